@@ -12,6 +12,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
+    <meta charset="utf-8" />
     <title>MiroVel.Web.UI example</title>
     <style type="text/css">
         .mask { background: #000; opacity: 0.4; }
