@@ -2,6 +2,8 @@ using System;
 using System.Web.UI;
 using MiroVel.Utils;
 
+[assembly: WebResource("MiroVel.Web.UI.MiroVel_modal.js", "text/javascript")]
+
 namespace MiroVel.Web.UI
 {
     /// <summary>
