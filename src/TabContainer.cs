@@ -5,6 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using MiroVel.Utils;
 
+[assembly: WebResource("MiroVel.Web.UI.dhtmlXCommon.js", "text/javascript")]
+[assembly: WebResource("MiroVel.Web.UI.dhtmlXTabbar.js", "text/javascript")]
+
 namespace MiroVel.Web.UI
 {
     /// <summary>
