@@ -2,6 +2,10 @@
 <script runat="server">
     protected void Page_Load(object sender, EventArgs e)
     {
+        // These three hide WebControl's own, and Mono's page parser then sets neither from markup.
+        tip.Width = 220;
+        tip.BorderWidth = 1;
+        tip.BorderColor = "#963";
         string folder = Server.MapPath("~/Upload");
         if (System.IO.Directory.Exists(folder))
         {
@@ -38,8 +42,8 @@
 
         <h2>ToolTip</h2>
         <span id="tipTarget" runat="server">Point here</span>
-        <mv:ToolTip runat="server" TargetControlID="tipTarget" Title="ToolTip" Text="It's the tooltip's text." Width="220"
-            TitleColor="#fff" BackgroundColor="#ffc" BorderColor="#963" BorderWidth="1" ShadowWidth="4" ShadowColor="#999" Padding="6" />
+        <mv:ToolTip id="tip" runat="server" TargetControlID="tipTarget" Title="ToolTip" Text="It's the tooltip's text." TitleColor="#fff"
+            BackgroundColor="#ffc" FontColor="#333" FontSize="12" Opacity="95" ShadowWidth="4" ShadowColor="#999" Padding="6" Delay="200" />
 
         <h2>TabContainer</h2>
         <div id="elementContent">Content taken from an element of the page.</div>
