@@ -16,19 +16,18 @@ namespace MiroVel.Web.UI.Tests
     /// </summary>
     public sealed class ExampleHost : IDisposable
     {
-        public readonly string Root;
         public readonly string Site;
         private readonly Process process;
         private readonly HttpClient client;
 
         public ExampleHost()
         {
-            Root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(Root, "MiroVel.Web.UI.csproj")))
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "MiroVel.Web.UI.csproj")))
             {
-                Root = Path.GetDirectoryName(Root.TrimEnd('/'));
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            Site = Path.Combine(Root, "example");
+            Site = Path.Combine(root, "example");
 
             TcpListener first = new TcpListener(IPAddress.Loopback, 0), second = new TcpListener(IPAddress.Loopback, 0);
             first.Start();
@@ -58,14 +57,9 @@ namespace MiroVel.Web.UI.Tests
             }
         }
 
-        public HttpResponseMessage Send(string path)
-        {
-            return client.GetAsync(path).Result;
-        }
-
         public string Get(string path)
         {
-            HttpResponseMessage response = Send(path);
+            HttpResponseMessage response = client.GetAsync(path).Result;
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             return response.Content.ReadAsStringAsync().Result;
         }
