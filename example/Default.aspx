@@ -42,7 +42,7 @@
 
         <h2>ToolTip</h2>
         <span id="tipTarget" runat="server">Point here</span>
-        <mv:ToolTip id="tip" runat="server" TargetControlID="tipTarget" Title="ToolTip" Text="It's the tooltip's text." TitleColor="#fff"
+        <mv:ToolTip id="tip" runat="server" TargetControlID="tipTarget" Title="The tip's title" Text="It's the &quot;tooltip&quot; text." TitleColor="#fff"
             BackgroundColor="#ffc" FontColor="#333" FontSize="12" Opacity="95" ShadowWidth="4" ShadowColor="#999" Padding="6" Delay="200" />
 
         <h2>TabContainer</h2>

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using MiroVel.Utils;
@@ -297,7 +298,7 @@ namespace MiroVel.Web.UI
                 }
                 if (!ValueHelper.IsNullOrEmpty(this.FontFace))
                 {
-                    s.AppendFormat("this.T_FONTFACE='{0}';", this.FontFace);
+                    s.AppendFormat("this.T_FONTFACE='{0}';", HttpUtility.JavaScriptStringEncode(this.FontFace));
                 }
 
                 if (!ValueHelper.IsNullOrEmpty(this.BackgroundColor))
@@ -307,7 +308,7 @@ namespace MiroVel.Web.UI
 
                 if (!ValueHelper.IsNullOrEmpty(this.BackgroundImage))
                 {
-                    s.AppendFormat("this.T_BGIMG='{0}';", this.BackgroundImage);
+                    s.AppendFormat("this.T_BGIMG='{0}';", HttpUtility.JavaScriptStringEncode(this.BackgroundImage));
                 }
 
                 if (this.BorderWidth > 0)
@@ -357,7 +358,7 @@ namespace MiroVel.Web.UI
 
                 if (!ValueHelper.IsNullOrEmpty(this.Title))
                 {
-                    s.AppendFormat("this.T_TITLE='{0}';", this.Title);
+                    s.AppendFormat("this.T_TITLE='{0}';", HttpUtility.JavaScriptStringEncode(this.Title));
                 }
 
                 if (!ValueHelper.IsNullOrEmpty(this.TitleColor))
@@ -367,8 +368,7 @@ namespace MiroVel.Web.UI
 
                 if (!ValueHelper.IsNullOrEmpty(this.Text))
                 {
-                    this.Text = this.Text.Replace("\"", "\\'").Replace("'", "\\'").Replace("\\\"", "\\'");
-                    s.AppendFormat("return escape('{0}')", this.Text);
+                    s.AppendFormat("return escape('{0}')", HttpUtility.JavaScriptStringEncode(this.Text));
                 }
 
                 return s.ToString();
@@ -381,7 +381,7 @@ namespace MiroVel.Web.UI
 
             if (!this.Page.ClientScript.IsStartupScriptRegistered(ScriptKey))
             {
-                this.Page.ClientScript.RegisterStartupScript(typeof(ToolTip), ScriptKey, string.Format("<script language=\"javascript\" type=\"text/javascript\" src=\"{0}\"></script>", this.Page.ResolveUrl(JavaScriptPath + "mirovel_web_ui/wz_tooltip.js")));
+                this.Page.ClientScript.RegisterStartupScript(typeof(ToolTip), ScriptKey, string.Format("<script language=\"javascript\" type=\"text/javascript\" src=\"{0}\"></script>", this.Page.ResolveUrl(JavaScriptPath + "wz_tooltip.js")));
             }
 
             if (!ValueHelper.IsNullOrEmpty(this.TargetControlID))
