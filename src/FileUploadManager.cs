@@ -37,12 +37,14 @@ namespace MiroVel.Web.UI
         private string uploadButtonText = "上传";
         private string uploadPath = string.Empty;
 
+        private static readonly string ServerFileExtensions = ".aspx,.asmx,.ashx,.axd,.svc,.rem,.soap,.config,.cshtml,.vbhtml,.asp";
+
         #endregion 私有变量定义
 
         #region 属性定义
 
         /// <summary>
-        /// 允许上传的文件扩展名。用逗号分割多个扩展名
+        /// 允许上传的文件扩展名。用逗号分割多个扩展名（为空时允许服务器可执行页面以外的类型）
         /// </summary>
         /// <value>The allowed file extensions.</value>
         public string AllowedFileExtensions
@@ -294,6 +296,8 @@ namespace MiroVel.Web.UI
                     fileList.Visible = false;
                 }
             }
+
+            base.OnLoad(e);
         }
 
         /// <summary>
@@ -383,7 +387,7 @@ namespace MiroVel.Web.UI
                 {
                     string sFileExt = Path.GetExtension(fileUpload.FileName).ToLower();
 
-                    if (string.IsNullOrEmpty(AllowedFileExtensions) || (Array.IndexOf(AllowedFileExtensions.Split(','), sFileExt) != -1))
+                    if (string.IsNullOrEmpty(AllowedFileExtensions) ? (Array.IndexOf(ServerFileExtensions.Split(','), sFileExt) == -1) : (Array.IndexOf(AllowedFileExtensions.Replace(" ", string.Empty).Split(','), sFileExt) != -1))
                     {
                         string sFullPath;
                         if ((UploadPath.IndexOf(":\\")) > 0)
@@ -398,6 +402,11 @@ namespace MiroVel.Web.UI
                         if (!Directory.Exists(sFullPath) && AutoCreateDirectory)
                         {
                             Directory.CreateDirectory(sFullPath);
+                        }
+                        else if (!Directory.Exists(sFullPath))
+                        {
+                            ErrorMessage = string.Format("上传目录不存在：{0}", UploadPath);
+                            return;
                         }
 
                         if (!sFullPath.EndsWith("\\"))

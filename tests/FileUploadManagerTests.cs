@@ -16,10 +16,10 @@ namespace MiroVel.Web.UI.Tests
             this.host = host;
         }
 
-        private string Upload(string fileName, int size, out string savedPath)
+        private string Upload(string fileName, int size, out string savedPath, string path = "Default.aspx")
         {
             savedPath = Path.Combine(host.Site, "Upload", fileName);
-            return host.PostBack("Default.aspx", host.Get("Default.aspx"), new Dictionary<string, string> { { "uploadButton", "上传" } },
+            return host.PostBack(path, host.Get(path), new Dictionary<string, string> { { "uploadButton", "上传" } },
                 "fileUpload", fileName, new byte[size]);
         }
 
@@ -44,13 +44,14 @@ namespace MiroVel.Web.UI.Tests
         }
 
         [Theory]
-        [InlineData(".exe", 10, "不允许上传文件类型：.exe")]
-        [InlineData(".txt", 101 * 1024, "上传文件不允许超过100K")]
-        public void RefusedFileShowsItsErrorAndIsNotSaved(string extension, int size, string error)
+        [InlineData("Default.aspx", ".exe", 10, "不允许上传文件类型：.exe")]
+        [InlineData("Default.aspx", ".txt", 101 * 1024, "上传文件不允许超过100K")]
+        [InlineData("UploadDefaults.aspx", ".aspx", 10, "不允许上传文件类型：.aspx")]
+        public void RefusedFileShowsItsErrorAndIsNotSaved(string path, string extension, int size, string error)
         {
             string name = "refused-" + Guid.NewGuid().ToString("N") + extension;
             string saved;
-            string page = Upload(name, size, out saved);
+            string page = Upload(name, size, out saved, path);
 
             Assert.Contains("<div>" + error + "</div>", page);
             Assert.DoesNotContain(name, page);
