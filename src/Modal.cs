@@ -106,8 +106,7 @@ namespace MiroVel.Web.UI
         /// <param name="page">Page</param>
         public static string GetCloseScript(Page page)
         {
-            string script = string.Format("window.parent.{0}.Close();", JavaScriptVariableName);
-            return script;
+            return string.Format("window.parent.{0}.Close();", JavaScriptVariableName);
         }
 
         /// <summary>
@@ -117,8 +116,7 @@ namespace MiroVel.Web.UI
         /// <param name="returnValue">返回值字符串</param>
         public static string GetCloseScript(Page page, string returnValue)
         {
-            string script = string.Format("window.parent.{0}.Close({1});", JavaScriptVariableName, returnValue);
-            return script;
+            return string.Format("window.parent.{0}.Close({1});", JavaScriptVariableName, returnValue);
         }
 
         /// <summary>
@@ -130,8 +128,7 @@ namespace MiroVel.Web.UI
         /// <param name="height">窗口高度</param>
         public static string GetOpenScript(Page page, string url, int width, int height)
         {
-            string script = string.Format("{0}.Open('{1}',{2},{3});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height);
-            return script;
+            return string.Format("{0}.Open('{1}',{2},{3});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height);
         }
 
         /// <summary>
@@ -144,8 +141,7 @@ namespace MiroVel.Web.UI
         /// <param name="onCloseClientFunction">关闭窗口时调用的客户端方法名</param>
         public static string GetOpenScript(Page page, string url, int width, int height, string onCloseClientFunction)
         {
-            string script = string.Format("{0}.Open('{1}',{2},{3},{4});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height, onCloseClientFunction);
-            return script;
+            return string.Format("{0}.Open('{1}',{2},{3},{4});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height, onCloseClientFunction);
         }
 
         /// <summary>
@@ -160,8 +156,7 @@ namespace MiroVel.Web.UI
         /// <param name="y">弹出窗口的y位置</param>
         public static string GetOpenScript(Page page, string url, int width, int height, string onCloseClientFunction, int x, int y)
         {
-            string script = string.Format("{0}.Open('{1}',{2},{3},{4},{5},{6});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height, onCloseClientFunction, x, y);
-            return script;
+            return string.Format("{0}.Open('{1}',{2},{3},{4},{5},{6});", JavaScriptVariableName, page.Response.ApplyAppPathModifier(url), width, height, onCloseClientFunction, x, y);
         }
 
         protected override void OnPreRender(EventArgs e)

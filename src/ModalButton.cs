@@ -146,24 +146,21 @@ namespace MiroVel.Web.UI
         /// </summary>
 		public static string BuildHandler(Page page,IModalButton modal)
 		{
-			string modalJs = BuildHandler(page,modal.Url,modal.Width,modal.Height,modal.Callback,true);
-			return modalJs;
+			return BuildHandler(page,modal.Url,modal.Width,modal.Height,modal.Callback,true);
 		}
         /// <summary>
         /// 创建js点击处理方法
         /// </summary>
 		public static string BuildHandler(Page page,IModalButton modal,bool returnFalse)
 		{
-			string modalJs = BuildHandler(page,modal.Url,modal.Width,modal.Height,modal.Callback,returnFalse);
-			return modalJs;
+			return BuildHandler(page,modal.Url,modal.Width,modal.Height,modal.Callback,returnFalse);
 		}
         /// <summary>
         /// 创建js点击处理方法
         /// </summary>
 		public static string BuildHandler(Page page,string url,int width,int height,string callback)
 		{
-			string modalJs = BuildHandler(page,url,width,height,callback,true);
-			return modalJs;
+			return BuildHandler(page,url,width,height,callback,true);
 		}
         /// <summary>
         /// 创建js点击处理方法
