@@ -52,8 +52,7 @@ namespace MiroVel.Web.UI
             get
             {
                 // User input will often have mixed capitalization, so just convert.
-                string sIll = allowedFileExtensions.ToLower();
-                return sIll;
+                return allowedFileExtensions.ToLower();
             }
             set { allowedFileExtensions = value; }
         }
@@ -390,7 +389,7 @@ namespace MiroVel.Web.UI
                     if (string.IsNullOrEmpty(AllowedFileExtensions) ? (Array.IndexOf(ServerFileExtensions.Split(','), sFileExt) == -1) : (Array.IndexOf(AllowedFileExtensions.Replace(" ", string.Empty).Split(','), sFileExt) != -1))
                     {
                         string sFullPath;
-                        if ((UploadPath.IndexOf(":\\")) > 0)
+                        if (UploadPath.IndexOf(":\\") > 0)
                         {
                             sFullPath = UploadPath;
                         }
