@@ -25,12 +25,6 @@ namespace MiroVel.Web.UI
         private int margin = 1;
         private Enum_Mode mode = Enum_Mode.Top;
         private int offset = 5;
-        /// <summary>
-        /// Static readonly initializers run in textual order, so cssFileName's initializer above
-        /// reads this field before it is set. The default CSS path therefore starts at "/css" and
-        /// not at this folder; the image default in GetInitialScript reads the field at call time
-        /// and gets the full path.
-        /// </summary>
         private static readonly string TabbarClientPath = "~/Utility/mirovel_web_ui/TabStrip";
         private string skinColors = string.Empty;
         private string styleString = string.Empty;
@@ -412,10 +406,8 @@ namespace MiroVel.Web.UI
             #region 添加标签
             // The tabs must be added after construction and configuration, so the panel script is
             // appended last.
-            string tabScript = sb.ToString() + GetFormattedTabPanels();
+            return sb.ToString() + GetFormattedTabPanels();
             #endregion
-
-            return tabScript;
             #endregion
         }
         protected override void OnPreRender(EventArgs e)
